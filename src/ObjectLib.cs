@@ -82,7 +82,7 @@ namespace ZALVETIA.Rescue.Map
             if (result == DialogResult.OK)
             {
                 string fileName = dlg.FileName;
-                Archive.Archive.LoadFolder(temp_path, fileName);
+                Archive.LoadFolder(temp_path, fileName);
                 VirtualEnv field_imported = ObjectXMLSerializer<VirtualEnv>.Load(temp_path + "Design\\"+"Field.FD");
                 EnvObjDesp ed_contained = null;
                 temp_path = temp_path + "Design\\Entity\\";

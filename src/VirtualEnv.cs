@@ -43,8 +43,8 @@ namespace ZALVETIA.Rescue.Map
         public float height;
         public bool bBackgroundObj = false;
         /// <summary>
-        /// ObjID identifies this placed instance and is what IsObjOnTheField matches; MyID points
-        /// back to the library entry in EnvObjLib.
+        /// ObjID identifies this placed instance; MyID points back to the library entry in EnvObjLib
+        /// and is what IsObjOnTheField matches.
         /// </summary>
         public Guid ObjID = Guid.NewGuid();
         public Guid MyID;
@@ -56,13 +56,13 @@ namespace ZALVETIA.Rescue.Map
     public class FieldLayout
     {
         /// <summary>
-        /// Linear scan by placed-instance ID; returns false for an empty layout.
+        /// Linear scan by library entry ID (FieldObject.MyID); returns false for an empty layout.
         /// </summary>
         public bool IsObjOnTheField(Guid id)
         {
             foreach (var fo in FieldObjects)
             {
-                if (id.Equals(fo.ObjID)) return true;
+                if (id.Equals(fo.MyID)) return true;
             }
             return false;
         }
