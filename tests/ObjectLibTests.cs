@@ -136,6 +136,7 @@ namespace ZALVETIA.Rescue.Map.Tests
                 });
                 Click(lib, "bt_AddObj");
                 Assert.True(stayedOpen);
+                Assert.NotNull(message);
                 Assert.IsNotType<ObjectDefineForm>(message);
                 Assert.Single(List(lib).Items);
                 Assert.False(File.Exists(Entity + "cone.obj"));
