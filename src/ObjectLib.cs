@@ -49,6 +49,7 @@ namespace ZALVETIA.Rescue.Map
                     lB_Objects.Items.Remove(ed_del);
                 lB_Objects.Items.Add(objectDefine.GetEnvObj());
             }
+            objectDefine.Dispose();
         }
 
         private void bt_DeleteObject_Click(object sender, EventArgs e)
