@@ -91,8 +91,7 @@ namespace ZALVETIA.Rescue.Map
         {
             // The Bitmap keeps the source file open for its lifetime, so the file cannot be
             // replaced while this object holds it.
-            System.Drawing.Bitmap pic = new System.Drawing.Bitmap(PicName);
-            this.bmp = pic;
+            this.bmp = new System.Drawing.Bitmap(PicName);
             this.FileName = PicName;
         }
         /// <summary>
