@@ -27,7 +27,7 @@ namespace ZALVETIA.Rescue.Map
             InitializeComponent();
         }
 
-        private void ObjectDesign_Load(object sender, EventArgs e)
+        private void ObjectLib_Load(object sender, EventArgs e)
         {
             foreach (EnvObjDesp ed in _VE.EnvObjLib)
                 lB_Objects.Items.Add(ed);
@@ -288,7 +288,7 @@ namespace ZALVETIA.Rescue.Map
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
             this.Name = "ObjectLib";
-            this.Load += new System.EventHandler(this.ObjectDesign_Load);
+            this.Load += new System.EventHandler(this.ObjectLib_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
