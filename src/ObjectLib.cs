@@ -79,11 +79,9 @@ namespace ZALVETIA.Rescue.Map
             dlg.DefaultExt = "Design.CSF";
             dlg.RestoreDirectory = true;
             dlg.FilterIndex = 1;
-            DialogResult result = dlg.ShowDialog();
-            if (result == DialogResult.OK)
+            if (dlg.ShowDialog() == DialogResult.OK)
             {
-                string fileName = dlg.FileName;
-                Archive.LoadFolder(temp_path, fileName);
+                Archive.LoadFolder(temp_path, dlg.FileName);
                 VirtualEnv field_imported = ObjectXMLSerializer<VirtualEnv>.Load(temp_path + "Design\\"+"Field.FD");
                 EnvObjDesp ed_contained = null;
                 temp_path = temp_path + "Design\\Entity\\";
